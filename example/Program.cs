@@ -63,7 +63,7 @@ public static class Game {
 		}
 		Engine.Frame(1 / 60.0);
 	}
-	static GameObject Find(string name) => Engine.scene.FirstOrDefault(g => g.name == name);
+	public static GameObject Find(string name) => Engine.scene.FirstOrDefault(g => g.name == name);
 	static string Describe(GameObject g) {
 		var collider = g.collider2D;
 		var tile = g.GetComponent<GUITexture>();

@@ -16,9 +16,8 @@ public class JobTests {
 		Game.Begin();
 	}
 	static void Run(params string[] lines) => Array.ForEach(lines, Game.Run);
-	static GameObject Find(string name) => Engine.scene.FirstOrDefault(g => g.name == name);
 	static GameObject[] Pieces => GameObject.FindGameObjectsWithTag("movables");
-	static float Alpha(int tile) => Find("tile" + tile).GetComponent<GUITexture>().color.a;
+	static float Alpha(int tile) => Game.Find("tile" + tile).GetComponent<GUITexture>().color.a;
 	static string Level => Application.loadedLevelName;
 	static void WinLevelOne() => Run("click " + Tile1, "hit ball goal1", "hit ball goal2", "wait 1", "show");
 
@@ -71,7 +70,7 @@ public class JobTests {
 		Run("click " + Tile1, "click " + Spawn, "click 540 260", "click 840 260", "click " + Spawn);
 		Assert.Equal(3, Pieces.Length);
 		Assert.All(Pieces, p => Assert.Equal("(0.0, 0.0, 0.0)", p.transform.position.ToString()));
-		Assert.Equal("0", Find("counter").GetComponent<TextMesh>().text);
+		Assert.Equal("0", Game.Find("counter").GetComponent<TextMesh>().text);
 		Run("click " + Restart, "click " + StartBox, "click " + Spawn);
 		Assert.Empty(Pieces);
 	}
@@ -89,7 +88,7 @@ public class JobTests {
 	[Fact]
 	public void StartBoxStartsTheRound() {
 		Run("click " + Tile1, "click " + StartBox);
-		Assert.Null(Find("startBox"));
+		Assert.Null(Game.Find("startBox"));
 		Assert.True(gameMasterScript.gameHasStarted);
 	}
 
@@ -99,11 +98,11 @@ public class JobTests {
 		Assert.Equal("levelOne", Level);
 		Run("click " + Pause);
 		Assert.Equal(0, Time.timeScale);
-		Assert.All(new[] { "theMenu", "closeButton", "pauseTxt", "backButton" }, n => Assert.True(Find(n).renderer.enabled));
+		Assert.All(new[] { "theMenu", "closeButton", "pauseTxt", "backButton" }, n => Assert.True(Game.Find(n).renderer.enabled));
 		Run("click " + Close);
 		Assert.Equal(1, Time.timeScale);
-		Assert.All(new[] { "theMenu", "closeButton", "pauseTxt", "backButton" }, n => Assert.False(Find(n).renderer.enabled));
-		Assert.False(Find("backButton").collider2D.enabled);
+		Assert.All(new[] { "theMenu", "closeButton", "pauseTxt", "backButton" }, n => Assert.False(Game.Find(n).renderer.enabled));
+		Assert.False(Game.Find("backButton").collider2D.enabled);
 		Run("click " + Spawn, "click " + Pause, "click " + Restart, "show");
 		Assert.Empty(Pieces);
 		Assert.Equal(1, Time.timeScale);
@@ -115,7 +114,7 @@ public class JobTests {
 	public void BallCollectsEveryGoalOnceThenWins() {
 		Run("click " + Tile1, "click " + Spawn, "click " + StartBox, "hit ball bouncy(Clone)", "hit ball goal1", "hit ball goal1", "wait 2");
 		Assert.Contains("sound crash", output.ToString());
-		Assert.Null(Find("goal1"));
+		Assert.Null(Game.Find("goal1"));
 		Assert.DoesNotContain("sound yay", output.ToString());
 		Run("hit ball goal2", "wait 0.9");
 		Assert.Contains("sound yay", output.ToString());
@@ -138,10 +137,10 @@ public class JobTests {
 	[Fact]
 	public void TutorialHintsFollowSpawnThenPiece() {
 		Run("click " + Tile1, "show");
-		Assert.True(Find("hint1").renderer.enabled);
+		Assert.True(Game.Find("hint1").renderer.enabled);
 		Run("click " + Spawn);
-		Assert.Equal(new[] { false, true, false }, new[] { "hint1", "hint2", "hint3" }.Select(n => Find(n).renderer.enabled));
+		Assert.Equal(new[] { false, true, false }, new[] { "hint1", "hint2", "hint3" }.Select(n => Game.Find(n).renderer.enabled));
 		Run("click " + Piece);
-		Assert.Equal(new[] { false, false, true }, new[] { "hint1", "hint2", "hint3" }.Select(n => Find(n).renderer.enabled));
+		Assert.Equal(new[] { false, false, true }, new[] { "hint1", "hint2", "hint3" }.Select(n => Game.Find(n).renderer.enabled));
 	}
 }

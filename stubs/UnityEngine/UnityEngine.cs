@@ -236,9 +236,9 @@ namespace UnityEngine {
 		public static Matrix4x4 matrix;
 	}
 
+	/// <summary>Nothing here draws with it.</summary>
 	public struct Matrix4x4 {
-		public Vector3 position, scale;
-		public static Matrix4x4 TRS(Vector3 position, Quaternion rotation, Vector3 scale) => new Matrix4x4 { position = position, scale = scale };
+		public static Matrix4x4 TRS(Vector3 position, Quaternion rotation, Vector3 scale) => new Matrix4x4();
 	}
 
 	/// <summary>Kept in memory for the run.</summary>
