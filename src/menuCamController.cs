@@ -26,69 +26,58 @@ public class menuCamController : MonoBehaviour {
 		Time.timeScale = 1;
 		// Checks if level one is completed which makes level two available
 		if(PlayerPrefs.GetInt("completedlevelOne", 0) != 0){
-			int d = 1;
 			Color temp = lvl2.color;
-			temp.a = d;
+			temp.a = 1;
 			lvl2.color = temp;
 		}
 		if(PlayerPrefs.GetInt("completedlevelTwo", 0) != 0){
-			int d2 = 1;
 			Color temp2 = lvl3.color;
-			temp2.a = d2;
+			temp2.a = 1;
 			lvl3.color = temp2;
 		}
 		if(PlayerPrefs.GetInt("completedlevelThree", 0) != 0){
-			int d3 = 1;
 			Color temp3 = lvl4.color;
-			temp3.a = d3;
+			temp3.a = 1;
 			lvl4.color = temp3;
 		}
 		if(PlayerPrefs.GetInt("completedlevelFour", 0) != 0){
-			int d4 = 1;
 			Color temp4 = lvl5.color;
-			temp4.a = d4;
+			temp4.a = 1;
 			lvl5.color = temp4;
 		}
 		if(PlayerPrefs.GetInt("completedlevelFive", 0) != 0){
-			int d5 = 1;
 			Color temp5 = lvl6.color;
-			temp5.a = d5;
+			temp5.a = 1;
 			lvl6.color = temp5;
 		}
 		if(PlayerPrefs.GetInt("completedlevelSix", 0) != 0){
-			int d6 = 1;
 			Color temp6 = lvl7.color;
-			temp6.a = d6;
+			temp6.a = 1;
 			lvl7.color = temp6;
 		}
 		if(PlayerPrefs.GetInt("completedlevelSeven", 0) != 0){
-			int d7 = 1;
 			Color temp7 = lvl8.color;
-			temp7.a = d7;
+			temp7.a = 1;
 			lvl8.color = temp7;
 		}
 		if(PlayerPrefs.GetInt("completedlevelEight", 0) != 0){
-			int d8 = 1;
 			Color temp8 = lvl9.color;
-			temp8.a = d8;
+			temp8.a = 1;
 			lvl9.color = temp8;
 		}
 		if(PlayerPrefs.GetInt("completedlevelNine", 0) != 0){
-			int d9 = 1;
 			Color temp9 = lvl10.color;
-			temp9.a = d9;
+			temp9.a = 1;
 			lvl10.color = temp9;
 		}
 		if(PlayerPrefs.GetInt("completedlevelTen", 0) != 0){
-			int d10 = 1;
 			Color temp10 = lvl11.color;
-			temp10.a = d10;
+			temp10.a = 1;
 			lvl11.color = temp10;
 		}
 		if(PlayerPrefs.GetInt("completedlevelEleven", 0) != 0){
-			int d11 = 1;
 			Color temp11 = lvl12.color;
-			temp11.a = d11;
+			temp11.a = 1;
 			lvl12.color = temp11;
 		}
 	}
