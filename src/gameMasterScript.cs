@@ -37,10 +37,9 @@ public class gameMasterScript : MonoBehaviour {
 		// -1 keeps the screen from dimming while pieces are being placed.
 		Screen.sleepTimeout = -1;
 		GameObject[] AmountOfBouncers = GameObject.FindGameObjectsWithTag("movables");
-		string noneStr = "";
 		// Pieces remaining, e.g. allowedBalls 3 with 1 piece tagged movables shows "2"; spawned
 		// prefabs must carry that tag to be counted.
-		buttonText.text = noneStr + (allowedBalls - AmountOfBouncers.Length);
+		buttonText.text = "" + (allowedBalls - AmountOfBouncers.Length);
 		if ( Input.GetMouseButtonDown(0)){
 			Debug.Log(Camera.main.ScreenPointToRay(Input.mousePosition));
 			// A zero-direction ray only hits the collider under the touch point.
@@ -56,15 +55,15 @@ public class gameMasterScript : MonoBehaviour {
 				// spawn at the origin and are then dragged into place.
 				if(hit.collider.gameObject.tag == "spawnBouncey" && AmountOfBouncers.Length < allowedBalls && gameHasStarted == false)
 				{
-					GameObject createAnotherBouncey = (GameObject)Instantiate(bouncyBox, new Vector3(0, 0, 0), Quaternion.identity);
+					Instantiate(bouncyBox, new Vector3(0, 0, 0), Quaternion.identity);
 				}
 				if(hit.collider.gameObject.tag == "spawnRight" && AmountOfBouncers.Length < allowedBalls && gameHasStarted == false)
 				{
-					GameObject createAnotherBounceyRight = (GameObject)Instantiate(bounceRightAngle, new Vector3(0, 0, 0), Quaternion.identity);
+					Instantiate(bounceRightAngle, new Vector3(0, 0, 0), Quaternion.identity);
 				}
 				if(hit.collider.gameObject.tag == "spawnLeft" && AmountOfBouncers.Length < allowedBalls && gameHasStarted == false)
 				{
-					GameObject createAnotherBounceyLeft = (GameObject)Instantiate(bounceLeftAngle, new Vector3(0, 0, 0), Quaternion.identity);
+					Instantiate(bounceLeftAngle, new Vector3(0, 0, 0), Quaternion.identity);
 				}
 				// Closing must undo every step of the pause branch, including the collider.
 				if(hit.collider.gameObject.tag == "closeTheMenu"){
