@@ -34,8 +34,8 @@ public class gameMasterScript : MonoBehaviour {
 		{
 			Application.LoadLevel("menu");
 		}
-		// -1 keeps the screen from dimming while pieces are being placed.
-		Screen.sleepTimeout = -1;
+		// NeverSleep keeps the screen from dimming while pieces are being placed.
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		GameObject[] AmountOfBouncers = GameObject.FindGameObjectsWithTag("movables");
 		// Pieces remaining, e.g. allowedBalls 3 with 1 piece tagged movables shows "2"; spawned
 		// prefabs must carry that tag to be counted.
@@ -55,15 +55,15 @@ public class gameMasterScript : MonoBehaviour {
 				// spawn at the origin and are then dragged into place.
 				if(hit.collider.gameObject.tag == "spawnBouncey" && AmountOfBouncers.Length < allowedBalls && gameHasStarted == false)
 				{
-					Instantiate(bouncyBox, new Vector3(0, 0, 0), Quaternion.identity);
+					Instantiate(bouncyBox, Vector3.zero, Quaternion.identity);
 				}
 				if(hit.collider.gameObject.tag == "spawnRight" && AmountOfBouncers.Length < allowedBalls && gameHasStarted == false)
 				{
-					Instantiate(bounceRightAngle, new Vector3(0, 0, 0), Quaternion.identity);
+					Instantiate(bounceRightAngle, Vector3.zero, Quaternion.identity);
 				}
 				if(hit.collider.gameObject.tag == "spawnLeft" && AmountOfBouncers.Length < allowedBalls && gameHasStarted == false)
 				{
-					Instantiate(bounceLeftAngle, new Vector3(0, 0, 0), Quaternion.identity);
+					Instantiate(bounceLeftAngle, Vector3.zero, Quaternion.identity);
 				}
 				// Closing must undo every step of the pause branch, including the collider.
 				if(hit.collider.gameObject.tag == "closeTheMenu"){

@@ -19,10 +19,10 @@ public class menuCamController : MonoBehaviour {
 	public void OnGUI(){
 		// Scales GUI drawing from a 1080x1920 layout to the real screen, e.g. 540 wide gives 0.5
 		// on x.
-		GUI.matrix = Matrix4x4.TRS(new Vector3(0,0,0), Quaternion.identity, new Vector3(Screen.width / 1080.0f, Screen.height / 1920.0f, 1));
+		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(Screen.width / 1080.0f, Screen.height / 1920.0f, 1));
 	}
 	void Start () {
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		Time.timeScale = 1;
 		// Checks if level one is completed which makes level two available
 		if(PlayerPrefs.GetInt("completedlevelOne", 0) != 0){

@@ -228,6 +228,10 @@ namespace UnityEngine {
 		public static int width = 1080, height = 1920;
 	}
 
+	public static class SleepTimeout {
+		public const int NeverSleep = -1;
+	}
+
 	public static class Debug {
 		public static void Log(object message) => Console.WriteLine(message);
 	}
@@ -264,6 +268,7 @@ namespace UnityEngine {
 	public struct Vector3 {
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+		public static Vector3 zero => new Vector3(0, 0, 0);
 		public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
 	}
 
