@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Each job of shared/jobs.md played through the start's commands, from a fresh menu.</summary>
+/// <summary>What the game offers, played through the start's commands, from a fresh menu.</summary>
 public class JobTests {
 	readonly StringWriter output = new StringWriter();
 	const string Tile1 = "200 1650", Tile2 = "550 1650", Tile3 = "890 1650", Spawn = "240 260", Piece = "540 960", StartBox = "540 460";
